@@ -7,12 +7,12 @@ public class btnContinue : MonoBehaviour
         // Space does the same as a click, once per key press.
         if (Input.GetKeyDown(KeyCode.Space))
         {
-            LevelInfo.GetCurrent().SendMessage("LoadNext");
+            LevelInfo.GetCurrent().SendMessage("LoadLevel", "next");
         }
 
     }
 	public void OnMouseDown() 
     {
-        LevelInfo.GetCurrent().SendMessage("LoadNext");
+        LevelInfo.GetCurrent().SendMessage("LoadLevel", "next");
 	}
 }
