@@ -22,7 +22,7 @@ namespace UnityEngine
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
 		public override bool Equals(object o) { return this == o as Object; }
 		public override int GetHashCode() { return base.GetHashCode(); }
-		public override string ToString() { return name; }
+		public override string ToString() { return name ?? GetType().Name; }
 
 		// Takes effect at the end of the frame.
 		public static void Destroy(Object obj) { Engine.destroyQueue.Add(obj); }
