@@ -203,7 +203,7 @@ public static class Scenes
 	static GameObject Box(Vector3 position, char kind)
 	{
 		GameObject box = Make("Box", position, null, "Player");
-		Solid(box);
+		Solid(box, 0.8f);
 		if (kind == 'Q') {
 			box.AddComponent<BoxController1.SimpleBoxController>();
 			return box;
@@ -326,7 +326,7 @@ public static class Scenes
 						Tile("Block", above);
 					} else if ("><^v".IndexOf(ch) >= 0) {
 						GameObject water = Make("Water", above, null, "Water");
-						Solid(water, 0.5f, true);
+						Solid(water, 0.1f, true);
 						water.transform.forward = ch == '>' ? new Vector3(1, 0, 0) : ch == '<' ? new Vector3(-1, 0, 0) : ch == '^' ? new Vector3(0, 0, 1) : new Vector3(0, 0, -1);
 					} else if (ch == 'H') {
 						Hydrant(above);

@@ -23,6 +23,14 @@ public abstract class Game
 	}
 
 	protected static void Do(string command) { Program.Command(command); }
+
+	// Holds the keys for one frame, with no time after it.
+	protected static void Press(params string[] keys)
+	{
+		Engine.keys.UnionWith(keys);
+		Engine.Frame();
+		Engine.keys.Clear();
+	}
 	protected static void Wait(float seconds) { Engine.Run(seconds); }
 	protected static GameObject Find(string name) { return GameObject.Find(name); }
 	protected static T Get<T>(string name) where T : Component { return (T)Find(name).GetComponent(typeof(T)); }
