@@ -267,7 +267,7 @@ public static class Scenes
 	{
 		string[] rows = map.Replace("\r", "").Trim('\n').Split('\n');
 		int depth = rows.Length, width = 0;
-		GameObject bridge = Make("Bridge", Vector3.zero), bridgeOne = Make("BridgeOne", Vector3.zero), bridgeTwo = Make("BridgeTwo", Vector3.zero);
+		GameObject bridge = Make("Bridges", Vector3.zero), bridgeOne = Make("BridgesOne", Vector3.zero), bridgeTwo = Make("BridgesTwo", Vector3.zero);
 		Dictionary<char, PortalTile> portals = new Dictionary<char, PortalTile>();
 		List<Vector3> crystals = new List<Vector3>(), duals = new List<Vector3>();
 		GameObject box = null;
