@@ -5,6 +5,15 @@ using Xunit;
 
 public class MenuTests : Game
 {
+	static void Click(string name)
+	{
+		Engine.mouseTarget = Find(name);
+		Engine.mouseHeld = true;
+		Engine.Frame();
+		Engine.mouseHeld = false;
+		Engine.Frame();
+	}
+
 	[Fact]
 	public void Level_select_shows_stars_locks_and_loads_after_the_sounds()
 	{
@@ -15,25 +24,20 @@ public class MenuTests : Game
 		Do("click VictoryLapButton");
 		Assert.Equal("_TitleScreen", Application.loadedLevelName);
 		PlayerPrefs.SetInt("OrientationStars", 2);
+		PlayerPrefs.SetInt("VictoryLapStars", 0);
 		PlayerPrefs.SetFloat("SFX Volume", 0.5f);
 		Application.LoadLevel("_TitleScreen");
 		Engine.Run(0.1f);
 		Stars stars = (Stars)Find("OrientationButton").GetComponentsInChildren(typeof(Stars))[0];
 		Assert.Equal(stars.activeColour, stars.stars[1].renderer.material.color);
 		Assert.Equal(stars.inactiveColour, stars.stars[2].renderer.material.color);
-		Engine.mouseTarget = Find("OrientationButton");
-		Engine.mouseHeld = true;
-		Engine.Frame();
-		Engine.mouseHeld = false;
-		Engine.Frame();
+		Click("OrientationButton");
 		Component[] sounds = Find("OrientationButton").GetComponents(typeof(AudioSource));
-		Assert.True(((AudioSource)sounds[0]).isPlaying);
+		Assert.True(((AudioSource)sounds[0]).isPlaying && ((AudioSource)sounds[1]).isPlaying);
 		Assert.Equal(0.5f, ((AudioSource)sounds[1]).volume);
-		Engine.mouseTarget = Find("VictoryLapButton");
-		Engine.mouseHeld = true;
-		Engine.Frame();
-		Engine.mouseHeld = false;
-		Wait(0.45f);
+		Click("VictoryLapButton");
+		Assert.Null(Find("VictoryLapButton").audio.clip);
+		Wait(0.4f);
 		Assert.Equal("_TitleScreen", Application.loadedLevelName);
 		Wait(0.1f);
 		Assert.Equal("Orientation", Application.loadedLevelName);

@@ -18,7 +18,7 @@ public class WorldTests : Game
 		Assert.True(Find("Bridge").collider.enabled);
 		Wait(0.5f);
 		Assert.Equal(1, Find("Bridge").renderer.material.color.a, 2);
-		Do("key space");
+		Do("tap");
 		Assert.False(Find("Bridge").collider.enabled);
 		Level("B.D\n..[\n..]");
 		Assert.False(Find("BridgeOne").collider.enabled);
