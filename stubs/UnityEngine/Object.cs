@@ -64,7 +64,7 @@ namespace UnityEngine
 		public void SetActive(bool value) { activeSelf = value; }
 		public bool active { get { return activeSelf; } set { activeSelf = value; } }
 
-		public bool activeInHierarchy
+		internal bool activeInHierarchy
 		{
 			get { return activeSelf && !destroyed && inScene && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
 		}
@@ -72,7 +72,7 @@ namespace UnityEngine
 		// Host side: scripts are added by the scene builders.
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
-		public Component AddComponent(Type type)
+		internal Component AddComponent(Type type)
 		{
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c.gameObject = this;
