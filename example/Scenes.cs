@@ -269,7 +269,6 @@ public static class Scenes
 		int depth = rows.Length, width = 0;
 		GameObject bridge = Make("Bridges", Vector3.zero), bridgeOne = Make("BridgesOne", Vector3.zero), bridgeTwo = Make("BridgesTwo", Vector3.zero);
 		Dictionary<char, PortalTile> portals = new Dictionary<char, PortalTile>();
-		List<Vector3> crystals = new List<Vector3>(), duals = new List<Vector3>();
 		GameObject box = null;
 		for (int r = 0; r < depth; r++) {
 			width = System.Math.Max(width, rows[r].Length);
@@ -296,10 +295,10 @@ public static class Scenes
 					Tile("Goal", cell, "Goal", null, Tint("goal", 1, 0.9f, 0.2f));
 					break;
 				case 'C':
-					crystals.Add(above);
+					Crystal(above, bridge);
 					break;
 				case 'D':
-					duals.Add(above);
+					DualSwitch(above, bridgeOne, bridgeTwo);
 					break;
 				case '=':
 				case '[':
@@ -339,8 +338,6 @@ public static class Scenes
 				}
 			}
 		}
-		foreach (Vector3 position in crystals) Crystal(position, bridge);
-		foreach (Vector3 position in duals) DualSwitch(position, bridgeOne, bridgeTwo);
 
 		Vector3 middle = new Vector3((width - 1) / 2f, 0, (depth - 1) / 2f);
 		GameObject camera = MainCamera((box == null ? middle : box.transform.position) + new Vector3(-4, 5, -4));

@@ -95,7 +95,7 @@ namespace UnityEngine
 			Awaken();
 			foreach (GameObject g in Active())
 				foreach (Component c in g.components.ToList())
-					if (!c.started && c.awoken && c.enabled && !c.destroyed) {
+					if (!c.started && c.awoken && c.enabled && !c.destroyed && g.activeInHierarchy) {
 						c.started = true;
 						if (c is MonoBehaviour) Call(c, "Start", null);
 						else if (c is Animation) ((Animation)c).AutoPlay();
