@@ -61,10 +61,7 @@ namespace UnityEngine
 					float enter = 0, exit = float.MaxValue;
 					bool inside = true;
 					for (int axis = 0; axis < 3; axis++) {
-						float o = axis == 0 ? origin.x : axis == 1 ? origin.y : origin.z;
-						float d = axis == 0 ? direction.x : axis == 1 ? direction.y : direction.z;
-						float lo = axis == 0 ? min.x : axis == 1 ? min.y : min.z;
-						float hi = axis == 0 ? max.x : axis == 1 ? max.y : max.z;
+						float o = origin[axis], d = direction[axis], lo = min[axis], hi = max[axis];
 						inside &= o > lo && o < hi;
 						if (Math.Abs(d) < 1e-6f) {
 							if (o <= lo || o >= hi) exit = -1;
