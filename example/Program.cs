@@ -97,7 +97,14 @@ public static class Program
 			break;
 		case "swipe":
 			Mouse(0.5f, 0.5f);
-			Press(Frames(words, 3), () => Engine.mousePosition += new Vector3(Number(words[1]), Number(words[2]), 0) * Screen.height);
+			// The finger moves over six frames, as a real swipe takes time.
+			Vector3 step = new Vector3(Number(words[1]), Number(words[2]), 0) * (Screen.height / 6f);
+			Press(Frames(words, 3), () => {
+				for (int i = 0; i < 6; i++) {
+					Engine.mousePosition += step;
+					Engine.Frame();
+				}
+			});
 			break;
 		case "tap":
 			Mouse(0.5f, 0.5f);

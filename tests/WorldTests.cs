@@ -109,7 +109,7 @@ public class WorldTests : Game
 	[Fact]
 	public void Box_player_rolls_counts_and_is_pushed_back_by_water()
 	{
-		Level(".P<.");
+		Level(".P<. ");
 		Do("key a");
 		Near(new Vector3(0, 1, 0), At("Box"));
 		Assert.Equal("1", Get<GUIText>("MovesText").text);
@@ -120,16 +120,27 @@ public class WorldTests : Game
 		Assert.Equal("3", Get<GUIText>("MovesText").text);
 		Do("key space");
 		Assert.NotNull(Find("Projectile(Clone)"));
+		Find("Box").transform.position = new Vector3(3, 1, 0);
+		Do("swipe 0.05 0.05");
+		GameObject info = Find("_LevelInfo");
+		Wait(2);
+		Assert.True(info == null);
 	}
 
 	[Fact]
-	public void Simple_box_rolls_ninety_or_over_an_edge_or_up_a_wall()
+	public void Simple_box_rolls_ninety_or_over_an_edge_or_up_a_wall_and_shoots_unless_upside_down()
 	{
 		Level("Q.");
+		Press("space");
+		Assert.Equal(BoxState.SHOOTING, Field(Get<BoxController1.SimpleBoxController>("Box"), "boxState"));
+		Wait(0.5f);
 		Do("key d");
 		Near(new Vector3(1, 1, 0), At("Box"));
+		Level("Q");
 		Do("key d");
-		Near(new Vector3(2, 0, 0), At("Box"));
+		Near(new Vector3(1, 0, 0), At("Box"));
+		Press("space");
+		Assert.Equal(BoxState.IDLE, Field(Get<BoxController1.SimpleBoxController>("Box"), "boxState"));
 		Level("Q#");
 		Do("key d");
 		Near(new Vector3(1, 2, 0), At("Box"));
