@@ -73,8 +73,6 @@ public static class Scenes
 		return camera;
 	}
 
-	static GameObject Prefab(GameObject g) { return Engine.Prefab(g); }
-
 	public static void Title()
 	{
 		GameObject camera = MainCamera(new Vector3(0, 0, -10));
@@ -133,7 +131,7 @@ public static class Scenes
 
 	static GameObject Projectile(string tag)
 	{
-		GameObject shot = Prefab(Make("Projectile", Vector3.zero, null, tag));
+		GameObject shot = Engine.Prefab(Make("Projectile", Vector3.zero, null, tag));
 		Solid(shot, 0.2f, true);
 		Projectile projectile = shot.AddComponent<Projectile>();
 		projectile.mainBlob = Make("Blob", Vector3.zero, shot);
@@ -146,7 +144,7 @@ public static class Scenes
 
 	static GameObject Fx(string name)
 	{
-		GameObject fx = Prefab(Make(name, Vector3.zero));
+		GameObject fx = Engine.Prefab(Make(name, Vector3.zero));
 		fx.AddComponent<ParticleSystem>();
 		fx.AddComponent<DelayedDestroyer>().delay = 1;
 		return fx;
@@ -236,15 +234,15 @@ public static class Scenes
 		}
 		script.slipFxPrefab = Fx("SlipFx");
 		script.splashFxPrefab = Fx("SplashFx");
-		script.iceFx = Prefab(Make("IceFx", Vector3.zero));
+		script.iceFx = Engine.Prefab(Make("IceFx", Vector3.zero));
 		GameObject trail = Make("Trail", Vector3.zero, script.iceFx);
 		trail.AddComponent<TrailRenderer>().time = 1;
 		trail.renderer.material.SetColor("_TintColor", new Color(1, 1, 1, 0.5f));
 		trail.AddComponent<TrailDiminisher>();
-		script.winDummy = Prefab(Make("WinDummy", Vector3.zero));
+		script.winDummy = Engine.Prefab(Make("WinDummy", Vector3.zero));
 		script.winDummy.AddComponent<WinAnimComplete>();
 		Clip(script.winDummy, "Win", 1, "OnWinAnimComplete", true);
-		script.teleportDummy = Prefab(Make("TeleportDummy", Vector3.zero));
+		script.teleportDummy = Engine.Prefab(Make("TeleportDummy", Vector3.zero));
 		script.teleportDummy.AddComponent<TeleportAnimEvents>();
 		Clip(script.teleportDummy, "Teleport1", 0.7f, "OnTeleport1AnimComplete", true);
 		Clip(script.teleportDummy, "Teleport2", 0.7f, "OnTeleport2AnimComplete");
