@@ -296,6 +296,8 @@ public class BoxPlayer : MonoBehaviour
 						rotatePhase += step;
 				}
 		
+				this.transform.RotateAround(rotatePoint, rotateAxis, step);
+		
 				if (isSwiping && boxState == BoxState.IDLE) {
 						
 						// A swipe held within 45 degrees of the move direction (cos 45 ≈ 0.707)
@@ -308,7 +310,6 @@ public class BoxPlayer : MonoBehaviour
 						}
 				}
 				
-				this.transform.RotateAround(rotatePoint, rotateAxis, step);
 		}
 	
 		public void Shoot()

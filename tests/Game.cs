@@ -39,8 +39,8 @@ public abstract class Game
 	protected static bool Drew(string text) { return Engine.drawn.Exists(d => d.text.StartsWith(text)); }
 	protected static int Stars(string level) { return PlayerPrefs.GetInt(level + "Stars", -1); }
 
-	protected static void Near(Vector3 expected, Vector3 actual)
+	protected static void Near(Vector3 expected, Vector3 actual, float within = 0.01f)
 	{
-		Assert.True((expected - actual).magnitude < 0.01f, "expected " + expected + " but was " + actual);
+		Assert.True((expected - actual).magnitude < within, "expected " + expected + " but was " + actual);
 	}
 }

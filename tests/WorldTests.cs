@@ -125,6 +125,10 @@ public class WorldTests : Game
 		GameObject info = Find("_LevelInfo");
 		Wait(2);
 		Assert.True(info == null);
+		Level("P..#");
+		Do("swipe 0.3 0.3 0.6");
+		Assert.Equal("2", Get<GUIText>("MovesText").text);
+		Near(new Vector3(2, 1, 0), At("Box"), 0.0001f);
 	}
 
 	[Fact]
