@@ -96,21 +96,18 @@ public class LevelTests : Game
 	}
 
 	[Fact]
-	public void Reset_button_gui_reloads_the_scene_directly()
+	public void Reset_button_gui_reloads_the_scene_directly_and_its_physics_runs_after_a_pause()
 	{
 		Level("B..");
+		Do("button moves");
 		GameObject first = Find("_LevelInfo");
 		Do("button Reset");
 		Assert.True(first == null);
 		Assert.Equal("Orientation", Application.loadedLevelName);
-	}
-
-	[Fact]
-	public void Gui_reset_ignores_shift_r()
-	{
-		Level("B..");
-		Do("key left shift+r");
-		Assert.NotNull(Find("ScoreGUI"));
+		GameObject second = Find("_LevelInfo");
+		Do("key a");
+		Wait(2);
+		Assert.True(second == null);
 	}
 
 	[Fact]

@@ -102,7 +102,7 @@ namespace UnityEngine
 					}
 			float frameDelta = Time.deltaTime;
 			fixedTime += frameDelta;
-			while (Time.fixedDeltaTime > 0 && Time.timeScale > 0 && fixedTime >= Time.fixedDeltaTime) {
+			while (Time.timeScale > 0 && fixedTime >= Time.fixedDeltaTime) {
 				fixedTime -= Time.fixedDeltaTime;
 				Time.deltaTime = Time.fixedDeltaTime;
 				Everyone("FixedUpdate");
@@ -347,8 +347,16 @@ namespace UnityEngine
 
 	public static class Time
 	{
-		public static float time, deltaTime, timeScale = 1, fixedDeltaTime = 0.02f;
+		public static float time, deltaTime, timeScale = 1;
 		internal static int frameCount;
+		static float fixedStep = 0.02f;
+
+		// As in Unity, the fixed time step is never below 0.0001 s.
+		public static float fixedDeltaTime
+		{
+			get { return fixedStep; }
+			set { fixedStep = Math.Max(value, 0.0001f); }
+		}
 
 		internal static void Reset()
 		{
