@@ -368,9 +368,9 @@ public class BoxController : MonoBehaviour
 			
 			var summedMovePhase = rotatePhase + rotateAmount;
 			
-			// The move sound starts once the roll reaches 80 of its 90 degrees, so it lands just
-			// before the box settles; on a fast frame both checks can pass in the same step.
-			if (rotatePhase >= 80 || summedMovePhase >= 80) {
+			// The move sound starts once, in the step that takes the roll to 80 of its 90 degrees,
+			// so it lands just before the box settles.
+			if (rotatePhase < 80 && summedMovePhase >= 80) {
 				var currentMoveSoundClip = audio1.clip;
 				
 				// Redraws until the clip differs from the last one so the same sound never plays
@@ -587,6 +587,18 @@ public class BoxController : MonoBehaviour
 			// The pivot moves along so a roll started mid-slide still turns about the box's
 			// current edge.
 			rotatePoint += positionChange;
+			
+			// A slide that ends outside a roll has left the box on the next tile; a roll under way
+			// lands it itself.
+			RaycastHit hit = new RaycastHit();
+			
+			if (!isSliding && boxState != BoxState.MOVING && Physics.Raycast(transform.position, Vector3.down, out hit, 1, layerMask)) {
+				if (currentTile != null && currentTile.tag == "Stone") {
+					currentTile.BroadcastMessage("ExitTile");
+				}
+				
+				currentTile = hit.collider.gameObject;
+			}
 		}
 		
 		public virtual void TryIceSlide(Vector3 direction) {

@@ -9,9 +9,9 @@ public class CrystalSwitch : MonoBehaviour
 	private bool switchActive;
 	private Component[] bridgeRenderers;
 	private Component[] crystalRenderers;
-	private Component[] crystalEmitters;
+	private Component[] crystalEmitters = new Component[0];
 	private Color crystalColour;
-	private Component[] colliders;
+	private Component[] colliders = new Component[0];
 	private float targetAlpha = 1;
 	private float targetColour = 1;
 	private float inactiveAlpha = 0.35f;

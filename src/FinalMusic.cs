@@ -12,6 +12,8 @@ public class FinalMusic : MonoBehaviour
 		// Only one instance per tag survives scene loads; a duplicate destroys itself.
 		if (GameObject.FindGameObjectsWithTag(gameObject.tag).Length > 1) {
 			UnityEngine.Object.Destroy(gameObject);
+			// Destroy waits for the frame's end; Update stays off meanwhile.
+			enabled = false;
 		} else {
 			UnityEngine.Object.DontDestroyOnLoad(transform.gameObject);
 			audio.Play();

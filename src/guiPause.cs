@@ -67,8 +67,9 @@ public class guiPause : MonoBehaviour {
 			else//place based off the bottom offset
 				rect.y = Screen.height - localOffsetPosition.w*Screen.height-rect.height;
 		}
-        // The Pause input toggles even without a click; the label shows the move count.
-        if (Input.GetButtonDown("Pause") || GUI.Button(rect, "moves: " + numMoves + "     " + "\u0008", guiStyle))// pause button as well
+        // The Pause input toggles even without a click, once a frame, in the repaint of OnGUI's
+        // several calls; the label shows the move count.
+        if (Input.GetButtonDown("Pause") && Event.current.type == EventType.Repaint || GUI.Button(rect, "moves: " + numMoves + "     " + "\u0008", guiStyle))// pause button as well
         {
 	        LevelInfo.GetCurrent().SendMessage("TogglePause");
         }

@@ -55,8 +55,9 @@ public class guiReset : MonoBehaviour {
 			else//place based off the bottom offset
 				rect.y = Screen.height - localOffsetPosition.w*Screen.height-rect.height;
 		}
-        // && binds before ||, so R without Left Shift or a click resets; Shift+R does not.
-        if (Input.GetKeyDown(KeyCode.R) && Input.GetKey(KeyCode.LeftShift) == false  || GUI.Button(rect, "reset",guiStyle))
+        // && binds before ||, so R without Left Shift (taken in the repaint, once a frame) or a
+        // click resets; Shift+R does not.
+        if (Input.GetKeyDown(KeyCode.R) && Input.GetKey(KeyCode.LeftShift) == false && Event.current.type == EventType.Repaint || GUI.Button(rect, "reset",guiStyle))
         {
 	        LevelInfo.GetCurrent().SendMessage("LoadLevel", "reset");
         }

@@ -126,6 +126,13 @@ public class BoxTests : Game
 		Wait(3.5f);
 		Near(new Vector3(3, 1, 0), At("Box"));
 		Assert.Equal("Water", Find("Projectile(Clone)").tag);
+
+		// Pushed off a stone, the box has left it: the stone crumbles with no further roll.
+		Level("H.S.#\n..B..");
+		Do("key w");
+		Wait(2.5f);
+		Near(new Vector3(3, 1, 1), At("Box"));
+		Assert.Null(Find("Stone"));
 	}
 
 	[Fact]

@@ -203,6 +203,15 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Class)]
 	public sealed class ExecuteInEditMode : Attribute { }
 
+	// The host calls OnGUI once a frame, so each call is that frame's repaint.
+	public sealed class Event
+	{
+		public static readonly Event current = new Event();
+		public EventType type { get { return EventType.Repaint; } }
+	}
+
+	public enum EventType { Repaint }
+
 	// Records what is drawn each frame (text or texture name, rect, alpha) for the host to print; a
 	// button is pressed when mouse button 0 is released inside it (GUI y counts from the top).
 	public static class GUI
