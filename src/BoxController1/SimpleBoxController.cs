@@ -102,17 +102,15 @@ namespace BoxController1
 				{
 		
 						int layerMask = 1 << blockVolumeLayer;
-						// Despite the names, these flags are true when the ray hits nothing, so
-						// they mean "free" rather than "blocked".
-						bool currentColumnBlock = !Physics.Raycast(this.transform.position, direction, 1, layerMask);
-						bool verticalBlock = !Physics.Raycast(this.transform.position + direction, Vector3.up, 1, layerMask);
+						bool currentColumnFree = !Physics.Raycast(this.transform.position, direction, 1, layerMask);
+						bool verticalFree = !Physics.Raycast(this.transform.position + direction, Vector3.up, 1, layerMask);
 			
-						bool currentVerticalBlock = !Physics.Raycast(this.transform.position, -direction, 1, layerMask);
-						bool belowVerticalBlock = !Physics.Raycast(this.transform.position - direction, Vector3.up, 1, layerMask);
+						bool currentVerticalFree = !Physics.Raycast(this.transform.position, -direction, 1, layerMask);
+						bool belowVerticalFree = !Physics.Raycast(this.transform.position - direction, Vector3.up, 1, layerMask);
 			
 						// A move is only possible when the space above the target cell is free.
-						if (verticalBlock) {
-								if (currentColumnBlock) {
+						if (verticalFree) {
+								if (currentColumnFree) {
 										// With no ground under the target cell, the box wraps 180
 										// degrees over the edge onto the side face.
 										if (!Physics.Raycast(this.transform.position + direction, Vector3.down, 1, layerMask)) {
@@ -125,8 +123,8 @@ namespace BoxController1
 										rotatePoint.y -= 0.5f;
 										this.rotateAxis = new Vector3(direction.z, 0, -direction.x);
 										boxState = BoxState.MOVING;
-								} else if (currentVerticalBlock) {
-										if (belowVerticalBlock) {
+								} else if (currentVerticalFree) {
+										if (belowVerticalFree) {
 												rotateDegrees = 180;
 												rotatePhase = 0;
 												this.rotatePoint = transform.position + 0.5f * direction;
