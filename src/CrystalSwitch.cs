@@ -39,9 +39,9 @@ public class CrystalSwitch : MonoBehaviour
 				renderer.material.color = colour;
 			}
 
-			foreach (Renderer renderer2 in crystalRenderers)
+			foreach (Renderer renderer in crystalRenderers)
 			{
-				renderer2.material.color = inactiveColour * crystalColour;
+				renderer.material.color = inactiveColour * crystalColour;
 			}
 
 			foreach (ParticleSystem system in crystalEmitters)
@@ -67,11 +67,11 @@ public class CrystalSwitch : MonoBehaviour
 			renderer.material.color = colour;
 		}
 
-		foreach (Renderer renderer2 in crystalRenderers)
+		foreach (Renderer renderer in crystalRenderers)
 		{
 			// Eases the whole colour, alpha included, toward the tint scaled by 0.5 (inactive) or
 			// 1 (active).
-			renderer2.material.color += smoothSpeed * (targetColour * crystalColour - renderer2.material.color);
+			renderer.material.color += smoothSpeed * (targetColour * crystalColour - renderer.material.color);
 		}
 
 		transform.Rotate(0f, rotationSpeed * Time.deltaTime, 0f, Space.World);
@@ -94,23 +94,23 @@ public class CrystalSwitch : MonoBehaviour
 				collider.enabled = true;
 			}
 
-			foreach (ParticleSystem system2 in crystalEmitters)
+			foreach (ParticleSystem system in crystalEmitters)
 			{
-				system2.enableEmission = true;
-				system2.Play();
+				system.enableEmission = true;
+				system.Play();
 			}
 		} else {
 			targetAlpha = inactiveAlpha;
 			targetColour = inactiveColour;
 
-			foreach (Collider collider2 in colliders)
+			foreach (Collider collider in colliders)
 			{
-				collider2.enabled = false;
+				collider.enabled = false;
 			}
 
-			foreach (ParticleSystem system3 in crystalEmitters)
+			foreach (ParticleSystem system in crystalEmitters)
 			{
-				system3.enableEmission = false;
+				system.enableEmission = false;
 			}
 		}
 	}

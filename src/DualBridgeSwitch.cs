@@ -50,16 +50,16 @@ public class DualBridgeSwitch : MonoBehaviour
 				renderer.material.color = colour;
 			}
 
-			foreach (Renderer renderer2 in bridgeTwoRenderers)
+			foreach (Renderer renderer in bridgeTwoRenderers)
 			{
-				Color colour2 = renderer2.material.color;
-				colour2.a = targetAlpha;
-				renderer2.material.color = colour2;
+				Color colour = renderer.material.color;
+				colour.a = targetAlpha;
+				renderer.material.color = colour;
 			}
 
-			foreach (Renderer renderer3 in smallCrystalRenderers)
+			foreach (Renderer renderer in smallCrystalRenderers)
 			{
-				renderer3.material.color = crystalColourOne;
+				renderer.material.color = crystalColourOne;
 			}
 
 			mainCrystalRenderer.material.color = crystalColourTwo;
@@ -78,23 +78,23 @@ public class DualBridgeSwitch : MonoBehaviour
 				collider.enabled = true;
 			}
 
-			foreach (Collider collider2 in collidersTwo)
+			foreach (Collider collider in collidersTwo)
 			{
-				collider2.enabled = false;
+				collider.enabled = false;
 			}
 
 			colorOneAmount = 1;
 		} else {
 			targetAlpha = inactiveAlpha;
 
-			foreach (Collider collider3 in collidersOne)
+			foreach (Collider collider in collidersOne)
 			{
-				collider3.enabled = false;
+				collider.enabled = false;
 			}
 
-			foreach (Collider collider4 in collidersTwo)
+			foreach (Collider collider in collidersTwo)
 			{
-				collider4.enabled = true;
+				collider.enabled = true;
 			}
 
 			colorOneAmount = 0;
@@ -107,20 +107,20 @@ public class DualBridgeSwitch : MonoBehaviour
 			renderer.material.color = colour;
 		}
 
-		foreach (Renderer renderer2 in bridgeTwoRenderers)
+		foreach (Renderer renderer in bridgeTwoRenderers)
 		{
-			Color colour2 = renderer2.material.color;
+			Color colour = renderer.material.color;
 			// Bridge two eases toward the mirrored target, 1.25 - targetAlpha, so it fades in as
 			// bridge one fades out.
-			colour2.a = renderer2.material.color.a + smoothSpeed * ((1 + inactiveAlpha - targetAlpha) - renderer2.material.color.a);
-			renderer2.material.color = colour2;
+			colour.a = renderer.material.color.a + smoothSpeed * ((1 + inactiveAlpha - targetAlpha) - renderer.material.color.a);
+			renderer.material.color = colour;
 		}
 
-		foreach (Renderer renderer3 in smallCrystalRenderers)
+		foreach (Renderer renderer in smallCrystalRenderers)
 		{
 			// Small crystals blend toward the opposite bridge colour from the main crystal;
 			// colorOneAmount is only ever 0 or 1.
-			renderer3.material.color += smoothSpeed * ((1 - colorOneAmount) * crystalColourOne + colorOneAmount * crystalColourTwo - renderer3.material.color);
+			renderer.material.color += smoothSpeed * ((1 - colorOneAmount) * crystalColourOne + colorOneAmount * crystalColourTwo - renderer.material.color);
 		}
 
 		mainCrystalRenderer.material.color += smoothSpeed * (colorOneAmount * crystalColourOne + (1 - colorOneAmount) * crystalColourTwo - mainCrystalRenderer.material.color);

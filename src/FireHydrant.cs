@@ -28,11 +28,11 @@ public class FireHydrant : MonoBehaviour
 
 	public void Shoot()
 	{
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(projectilePrefab);
+		GameObject projectile = (GameObject)UnityEngine.Object.Instantiate(projectilePrefab);
 		// Stops the projectile colliding with the hydrant that spawned it.
-		Physics.IgnoreCollision(gameObject.collider, this.collider);
-		gameObject.transform.position = projectileSpawnPoint.transform.position;
-		gameObject.transform.forward = projectileSpawnPoint.transform.forward;
+		Physics.IgnoreCollision(projectile.collider, this.collider);
+		projectile.transform.position = projectileSpawnPoint.transform.position;
+		projectile.transform.forward = projectileSpawnPoint.transform.forward;
 		AudioClip clip = this.audio.clip;
 		// Re-rolls until the clip differs from the last one; with a single clip loaded this never
 		// ends.
