@@ -257,16 +257,14 @@ public class BoxController : MonoBehaviour
 		public virtual void OnGUI() {
 			if (touchGuiEnabled) {
 				if (isSwiping) {
-						var normalizedBGSize = minSwipeDistance * 2;
-						joystickBGSize = normalizedBGSize;
+						joystickBGSize = minSwipeDistance * 2;
 					
 						var targetSize = Screen.height * joystickBGSize;
 						var targetRadius = .5f * targetSize;
 					
 						GUI.DrawTexture(new Rect(clickStart.x - targetRadius, Screen.height - clickStart.y - targetRadius, targetSize, targetSize), joystickTexture, ScaleMode.ScaleToFit, true, 0);
 						
-						Vector2 swipeVectorGUI = new Vector2(0, 0);
-						swipeVectorGUI = Input.mousePosition - clickStart;
+						Vector2 swipeVectorGUI = Input.mousePosition - clickStart;
 						swipeVectorGUI /= targetRadius;
 						
 						GUI.DrawTexture(new Rect(clickStart.x - .45f * targetRadius + swipeVectorGUI.x * targetRadius, Screen.height - clickStart.y - .45f * targetRadius - swipeVectorGUI.y * targetRadius, .45f * targetSize, .45f * targetSize), joystickTexture, ScaleMode.ScaleToFit, true, 0);
@@ -362,7 +360,7 @@ public class BoxController : MonoBehaviour
 		}
 		
 		public virtual void MoveUpdate() {
-			float rotateAmount, movePhaseSmoothed;
+			float rotateAmount;
 			
 			rotateAmount = rotateSpeed * Time.deltaTime;
 			
@@ -403,7 +401,7 @@ public class BoxController : MonoBehaviour
 					} else if (currentTile.tag == "Portal") {
 							TryTeleport();
 					} else if (currentTile.tag == "Slippery") {
-						GameObject splashFx = (GameObject) Instantiate(splashFxPrefab, transform.position, Quaternion.identity);
+						Instantiate(splashFxPrefab, transform.position, Quaternion.identity);
 					}
 				}
 			}
@@ -528,8 +526,6 @@ public class BoxController : MonoBehaviour
 					// While rolling, a slide is taken only against the move direction (dot below
 					// -.5) once past a tenth of the roll; both tiles the box spans must be clear.
 					if (Vector3.Dot(direction, moveDirection) < -.5f && movePhase > .1f) {
-						var startPosition = transform.position - movePhase * moveDirection;
-						
 						if (Physics.Raycast(transform.position - movePhase * moveDirection, direction, 1, layerMask)
 						 || Physics.Raycast(transform.position + (1 - movePhase) * moveDirection, direction, 1, layerMask)) {
 							return false;
@@ -602,8 +598,6 @@ public class BoxController : MonoBehaviour
 		}
 		
 		public virtual void TryIceSlide(Vector3 direction) {
-			RaycastHit hit = new RaycastHit();
-			
 			if (!Physics.Raycast(transform.position, direction, 1, layerMask)) {
 				iceDirection = direction;
 				
@@ -653,7 +647,7 @@ public class BoxController : MonoBehaviour
 						} else if (currentTile.tag == "Portal") {
 							TryTeleport();
 						} else if (currentTile.tag == "Slippery") {
-							GameObject splashFx = (GameObject) Instantiate(splashFxPrefab, transform.position, Quaternion.identity);
+							Instantiate(splashFxPrefab, transform.position, Quaternion.identity);
 						}
 					}
 				
