@@ -54,6 +54,6 @@ public class guiTexture : MonoBehaviour {
 		}
 		
 		// Drawn as a label, so clicks on it do nothing.
-		GUI.Label(new Rect(rect), texture);
+		GUI.Label(rect, texture);
 	}
 }
